@@ -29,7 +29,6 @@ namespace UnityEngine
         {
             GameObject.building = true;
             var copy = Copy(original, null);
-            copy.name = original.name + "(Clone)";
             GameObject.building = false;
             GameObject.WakeAll();
             return copy;
