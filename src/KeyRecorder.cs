@@ -197,8 +197,8 @@ public class KeyRecorder : MonoBehaviour {
 		accept.gameObject.SetActive (false);
 		deny.gameObject.SetActive (false);
 		record.gameObject.SetActive (false);
-		// With numberOfBirds 5, feed is hidden after the fourth kept bird.
-		if (birdCount >= numberOfBirds -1) {
+		// With numberOfBirds 5, feed is hidden after the fifth kept bird.
+		if (birdCount >= numberOfBirds) {
 			feed.gameObject.SetActive (false);
 		}
 
