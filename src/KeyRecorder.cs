@@ -38,7 +38,7 @@ public class KeyRecorder : MonoBehaviour {
 	private BirdFlyer bird;
 
 	private int birdCount;
-	private Animator god;
+	private Animator anim;
 	private bool isTesting = false;
 	private bool isRecording = false;
     
@@ -58,7 +58,7 @@ public class KeyRecorder : MonoBehaviour {
 
 	void Awake()
 	{
-		god = GetComponent<Animator> ();
+		anim = GetComponent<Animator> ();
 		startCamVector = cam.transform.position;
 		cloudStart = cloud.transform.position;
 		// flyLerp moves the cloud by lerp/2, so it stops halfway: 6.5 of these 13 units.
@@ -92,9 +92,9 @@ public class KeyRecorder : MonoBehaviour {
     }
 	public void NewBird()
 	{
-		god.SetBool ("Smack", false);
-		god.SetBool ("Accept", false);
-		god.SetBool ("Feed", true);
+		anim.SetBool ("Smack", false);
+		anim.SetBool ("Accept", false);
+		anim.SetBool ("Feed", true);
 		// Once the bird limit is reached, only the end flag is set. The camera pan in Update also
 		// needs reachedLimit, which PlayAll sets.
 		if (birdCount >= numberOfBirds) {
@@ -135,8 +135,8 @@ public class KeyRecorder : MonoBehaviour {
 	public void RejectBird()
 	{
 		isTesting = false;
-		god.SetBool ("Feed", false);
-		god.SetBool ("Smack", true);
+		anim.SetBool ("Feed", false);
+		anim.SetBool ("Smack", true);
 		accept.gameObject.SetActive (false);
         play.gameObject.SetActive(false);
 		record.gameObject.SetActive (false);
@@ -190,8 +190,8 @@ public class KeyRecorder : MonoBehaviour {
 		if (currentJam.hasRecording)
 			jams.Add (currentJam);
 		currentJam = null;
-		god.SetBool ("Feed", false);
-		god.SetBool ("Accept", true);
+		anim.SetBool ("Feed", false);
+		anim.SetBool ("Accept", true);
 		feed.gameObject.SetActive (true);
         play.gameObject.SetActive(true);
 		accept.gameObject.SetActive (false);
