@@ -74,7 +74,7 @@ public class KeyRecorder : MonoBehaviour {
         	}
 	}
 
-    public void SetUpButtons(Button[] buttonList, Image rBar, GameObject p)
+    public void SetUpButtons(Button[] buttonList, Image bar, GameObject panel)
     {
         feed = buttonList[0];
         record = buttonList[1];
@@ -86,8 +86,8 @@ public class KeyRecorder : MonoBehaviour {
 		accept.gameObject.SetActive (false);
 		play.gameObject.SetActive (false);
 		record.gameObject.SetActive (false);
-        countDown = rBar;
-        recordBar = p;
+        countDown = bar;
+        recordBar = panel;
         recordBar.SetActive(false);
     }
 	public void NewBird()
