@@ -13,7 +13,7 @@ public class MainMenu : MonoBehaviour
 	public GameObject[] controlViews = new GameObject[3];
 	public AudioSource music;
 	bool firstFrame = false;
-	bool intoPlayed = false;
+	bool introPlayed = false;
 	int lang = 0;
 	void Awake()
 	{
@@ -60,7 +60,7 @@ public class MainMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Plays clips[0] once. When it ends, clips[1] loops. intoPlayed stops this from running again.
+	/// Plays clips[0] once. When it ends, clips[1] loops. introPlayed stops this from running again.
 	/// </summary>
 	void Update ()
 	{
@@ -68,11 +68,11 @@ public class MainMenu : MonoBehaviour
 			music.clip = clips [0];
 			music.Play ();
 			firstFrame = true;
-		} else if (firstFrame && !music.isPlaying && !intoPlayed) {
+		} else if (firstFrame && !music.isPlaying && !introPlayed) {
 			music.clip = clips [1];
 			music.loop = true;
 			music.Play ();
-			intoPlayed = true;
+			introPlayed = true;
 		}
 	}
 
