@@ -10,13 +10,13 @@ public class LanguagePicker : MonoBehaviour {
 		EnableCanvas (lang);
 	}
 	
-	void EnableCanvas(int can)
+	void EnableCanvas(int index)
 	{
 		bool isSet = false;
 		// Shows only the canvas at the stored index.
 		for (int i = 0; i < canvas.Length; i++) 
 		{
-			if (i == can) 
+			if (i == index) 
 			{
 				canvas [i].SetActive (true);
 				isSet = true;
