@@ -23,9 +23,9 @@ public static class Scenes
         var menu = holder.AddComponent<MainMenu>();
         menu.music = new GameObject("Music").AddComponent<AudioSource>();
         menu.clips = new[] { Clip("intro", 2f), Clip("music loop", 8f) };
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < menu.mainMenus.Length; i++) {
             menu.mainMenus[i] = View("Menu " + i);
-            for (int l = 0; l < 3; l++) {
+            for (int l = 0; l < menu.mainMenus.Length; l++) {
                 int lang = l;
                 AddButton(menu.mainMenus[i], "Lang" + l, () => menu.SetLang(lang));
             }
@@ -49,8 +49,8 @@ public static class Scenes
         recorder.numberOfBirds = 5;
         recorder.recordTime = 5;
         recorder.feeding = new Vector3(0, 1, 4);
-        recorder.pillers = new Vector3[5];
-        for (int k = 0; k < 5; k++)
+        recorder.pillers = new Vector3[recorder.numberOfBirds];
+        for (int k = 0; k < recorder.pillers.Length; k++)
             recorder.pillers[k] = new Vector3(-6 + 3 * k, 3, 10);
         recorder.cam = Place("Camera", new Vector3(0, 2, -6));
         recorder.EndGameCamera = Place("End View", new Vector3(0, 6, -16));
@@ -60,7 +60,7 @@ public static class Scenes
         recorder.clips = new[] { Clip("chirp 1", 0.3f), Clip("chirp 2", 0.3f) };
 
         var picker = new GameObject("Language Picker").AddComponent<LanguagePicker>();
-        for (int i = 0; i < 3; i++) {
+        for (int i = 0; i < picker.canvas.Length; i++) {
             var canvas = View("Canvas " + i);
             var mapper = canvas.AddComponent<ButtonMapper>();
             // ButtonMapper hands them on as feed, record, accept, deny, play.
